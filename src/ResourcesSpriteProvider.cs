@@ -12,6 +12,6 @@ public class ResourcesSpriteProvider : ISpritesProvider
 	
 	public Sprite GetImage(string name)
 	{
-		return null;
+		return GetBanerSprite(name);
 	}
 }

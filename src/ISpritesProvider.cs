@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ISpritesProvider
+{
+	Sprite GetImage(string name);
+}
