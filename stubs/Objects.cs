@@ -99,10 +99,7 @@ namespace UnityEngine
 			_activeSelf = value;
 			if (!IsLive || wasActive == activeInHierarchy)
 				return;
-			if (value)
-				Activate();
-			else
-				Deactivate();
+			Propagate(value);
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -154,32 +151,27 @@ namespace UnityEngine
 			return Components.OfType<T>().Concat(_transform.Children.SelectMany(child => child.gameObject.GetComponentsInChildren<T>())).ToArray();
 		}
 
-		private void Activate()
+		/// <summary>Wakes, or puts to sleep, the behaviours of this object and its active children.</summary>
+		private void Propagate(bool active)
 		{
 			foreach (MonoBehaviour behaviour in Components.OfType<MonoBehaviour>().ToArray())
-				behaviour.Wake();
-			foreach (Transform child in _transform.Children.ToArray())
 			{
-				if (child.gameObject._activeSelf)
-					child.gameObject.Activate();
+				if (active)
+					behaviour.Wake();
+				else
+					behaviour.Sleep();
 			}
-		}
-
-		private void Deactivate()
-		{
-			foreach (MonoBehaviour behaviour in Components.OfType<MonoBehaviour>().ToArray())
-				behaviour.Sleep();
 			foreach (Transform child in _transform.Children.ToArray())
 			{
 				if (child.gameObject._activeSelf)
-					child.gameObject.Deactivate();
+					child.gameObject.Propagate(active);
 			}
 		}
 
 		internal void DestroyTree()
 		{
 			if (IsLive && activeInHierarchy)
-				Deactivate();
+				Propagate(false);
 			_transform.Parent?.Children.Remove(_transform);
 			_transform.Parent = null;
 			Kill();
@@ -214,7 +206,7 @@ namespace UnityEngine
 					CopyFields(pair.Key, pair.Value, map);
 			}
 			if (copy.activeInHierarchy)
-				copy.Activate();
+				copy.Propagate(true);
 			return copy;
 		}
 
