@@ -355,7 +355,7 @@ namespace UnityEngine
 			Time.time += deltaTime;
 			Time.unscaledTime += deltaTime;
 			Time.frameCount++;
-			MonoBehaviour[] running = FindSceneObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Where(b => b.enabled).ToArray();
+			MonoBehaviour[] running = FindSceneObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().ToArray();
 			foreach (MonoBehaviour behaviour in running.Where(b => !b._started && b.IsRunning))
 			{
 				behaviour._started = true;

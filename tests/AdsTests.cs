@@ -69,7 +69,7 @@ public class AdsTests
 		halved.VisitsCount = 1;
 		Assert.Equal(15, halved.Weight);
 		int seed = Enumerable.Range(0, 1000).First(s => Pick(ads, s) == halved);
-		Pick(ads, seed);
+		Random.seed = seed;
 		AdsManager.ShowAds(true);
 		Assert.Equal("img_b", Shown().Content.sprite.name);
 		Shown().Close();
