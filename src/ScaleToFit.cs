@@ -6,7 +6,8 @@ public class ScaleToFit : MonoBehaviour
 
 	/// <summary>
 	/// Scales evenly so the renderer covers the whole screen. The larger ratio wins and crops the
-	/// other axis, so a 20x10 screen and a 10x10 sprite give scale 2.
+	/// other axis, so a 20x10 screen and a 10x10 sprite give scale 2. The bounds already hold the
+	/// object's x and y scale, so the ratio multiplies them.
 	/// </summary>
 	void Awake()
 	{
@@ -29,6 +30,6 @@ public class ScaleToFit : MonoBehaviour
 		float scaleH = zoom*scrH/h;
 
 		float scale = Mathf.Max(scaleW, scaleH);
-		transform.localScale = new Vector3(scale, scale, 1);
+		transform.localScale = new Vector3(scale*transform.localScale.x, scale*transform.localScale.y, 1);
 	}
 }

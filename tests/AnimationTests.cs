@@ -97,6 +97,15 @@ public class AnimationTests
 			f.gameObject.AddComponent<Renderer>().bounds = new Bounds(Vector3.zero, new Vector3(10, 10, 0));
 		});
 		Assert.Equal(new Vector3(2, 2, 1), fit.transform.localScale);
+
+		// A 10x10 sprite already at half scale measures 5x5 and ends at the same size.
+		ScaleToFit halved = Make<ScaleToFit>(f =>
+		{
+			f.Camera = camera;
+			f.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+			f.gameObject.AddComponent<Renderer>().bounds = new Bounds(Vector3.zero, new Vector3(5, 5, 0));
+		});
+		Assert.Equal(new Vector3(2, 2, 1), halved.transform.localScale);
 	}
 
 	[Fact]
