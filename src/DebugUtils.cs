@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using UnityEngine;
-using System.Runtime.InteropServices;
 
 public static class DebugUtils
 {
@@ -125,7 +124,7 @@ public static class DebugUtils
     /// Silent in release builds or when DebugLevel is None. Messages whose level compares above the
     /// global level are dropped.
     /// </summary>
-    public static void Log(object msg, [DefaultParameterValue(DebugLevel.Debug)] [Optional] DebugLevel level)
+    public static void Log(object msg, DebugLevel level = DebugLevel.Debug)
     {
     	if (!Debug.isDebugBuild || DebugLevel == DebugLevel.None)
     		return;
