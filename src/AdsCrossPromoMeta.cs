@@ -48,7 +48,7 @@ public class AdsCrossPromoMeta
 		{
 			// Weight is multiplied by the factor once per visit. Weight 100, factor 0.5 and 2
 			// visits give 25. Factor 1 keeps it fixed.
-			return Mathf.RoundToInt(_weight*Mathf.Pow(_weightFactorPerShow, (float)VisitsCount));
+			return Mathf.RoundToInt(_weight*Mathf.Pow(_weightFactorPerShow, VisitsCount));
 		}
 	}
 

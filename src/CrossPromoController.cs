@@ -41,7 +41,7 @@ public class CrossPromoController : BaseCrossPromoWindow
 	private void InitMeta()
 	{
 		_meta = new CrossPromoMeta(JSON.JsonDecode(MetaAsset.text) as Hashtable);
-		_meta.Applications.Sort(new Comparison<AppCrossPromoMeta>(CompareMetas));
+		_meta.Applications.Sort(CompareMetas);
 	}
 
 	/// <summary>

@@ -36,9 +36,8 @@ public static class DebugUtils
         if (_objects != null)
         {
             string deltaOut = string.Empty;
-            foreach (var e in objects)
+            foreach (var obj in objects)
             {
-                var obj = e;
                 if (Array.Find(_objects, t => t != null && t.name == obj.name) == null && obj != null)
                 {
                     deltaOut += obj.name + " ; ";

@@ -53,7 +53,7 @@ public class PopupManager
         var objPopup = (GameObject) Object.Instantiate(Resources.Load(prefabName));
         objPopup.SetActive(true);
 
-        var popupPos = objPopup.transform.transform.position;
+        var popupPos = objPopup.transform.position;
         var objBounds = BoundUntils.Compute(objPopup);
         var objHeight = objBounds.max.y - objBounds.min.y;
         float scale = 1.0f;
