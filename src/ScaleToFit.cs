@@ -11,16 +11,16 @@ public class ScaleToFit : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		Vector3 scrTopLeft = Camera.ScreenToWorldPoint(Vector3.zero);
-		Vector3 scrDown = Camera.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height));
+		Vector3 scrBottomLeft = Camera.ScreenToWorldPoint(Vector3.zero);
+		Vector3 scrTopRight = Camera.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height));
 
 		tk2dCamera tk = Camera.GetComponent<tk2dCamera>();
 
 		// Without a tk2dCamera the zoom is 1.
 		float zoom = tk == null ? 1 : 1/tk.ZoomFactor;
 
-		float scrW = scrDown.x-scrTopLeft.x;
-		float scrH = scrDown.y-scrTopLeft.y;
+		float scrW = scrTopRight.x-scrBottomLeft.x;
+		float scrH = scrTopRight.y-scrBottomLeft.y;
 
 		Renderer rend = renderer;
 		float w = rend.bounds.size.x;
