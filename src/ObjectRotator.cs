@@ -8,7 +8,7 @@ public class ObjectRotator : MonoBehaviour
     private float _targetAngle;
     private bool _isActive;
     private float _currentVelocity;
-    private float _speed = 0.1f;
+    private float _smoothTime = 0.1f;
 
     public event Action OnRotated;
     
@@ -25,9 +25,9 @@ public class ObjectRotator : MonoBehaviour
         float deltaAngle = Mathf.Abs(transform.eulerAngles.z-_targetAngle);
         if (deltaAngle > 180)
             deltaAngle = Mathf.Abs(360-deltaAngle);
-        // _speed is the SmoothDampAngle smooth time, the distance divided by _rotationPerSecond.
-        // 90 degrees with a value of 180 gives 0.5.
-        _speed = deltaAngle/_rotationPerSecond;
+        // The SmoothDampAngle smooth time is the distance divided by _rotationPerSecond. 90
+        // degrees with a value of 180 gives 0.5.
+        _smoothTime = deltaAngle/_rotationPerSecond;
     }
 	
 	public void Update ()
@@ -40,7 +40,7 @@ public class ObjectRotator : MonoBehaviour
 	        deltaAngle = Mathf.Abs(360-deltaAngle);
         // Within 1 degree it snaps to the target, stops and raises OnRotated once.
         if (deltaAngle > 1)
-	        transform.eulerAngles = new Vector3(0, 0, Mathf.SmoothDampAngle(transform.rotation.eulerAngles.z, _targetAngle, ref _currentVelocity, _speed));
+	        transform.eulerAngles = new Vector3(0, 0, Mathf.SmoothDampAngle(transform.rotation.eulerAngles.z, _targetAngle, ref _currentVelocity, _smoothTime));
 	    else
 	    {
 	        transform.eulerAngles = new Vector3(0, 0, _targetAngle);
