@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AnimatedTextAlpha : MonoBehaviour
 {
-	private tk2dTextMesh _sprite;
+	private tk2dTextMesh _textMesh;
 	[HideInInspector] public float Alpha = 1;
 	private float _oldAlpha = 1;
 
@@ -14,7 +14,7 @@ public class AnimatedTextAlpha : MonoBehaviour
 	{
 		// Alpha is not read from the mesh here. Until Alpha moves away from 1, the mesh keeps its
 		// own alpha.
-		_sprite = GetComponent<tk2dTextMesh>();
+		_textMesh = GetComponent<tk2dTextMesh>();
 	}
 
 	void UpdateAlpha()
@@ -22,10 +22,10 @@ public class AnimatedTextAlpha : MonoBehaviour
 		if (Mathf.Abs(_oldAlpha-Alpha)<0.001f)
 			return;
 
-		var clr = _sprite.color;
+		var clr = _textMesh.color;
 		clr.a = Alpha;
-		_sprite.color = clr;
-		_sprite.Commit();
+		_textMesh.color = clr;
+		_textMesh.Commit();
 		_oldAlpha = Alpha;
 	}
 
